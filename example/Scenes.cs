@@ -95,7 +95,7 @@ public static class Scenes
 
     static void GameScene()
     {
-        Camera camera = Make<Camera>("Main Camera", null, 0, 0);
+        Camera camera = Make<Camera>("MainCamera", null, 0, 0);
         camera.transform.position = new Vector3(0, 0, -10);
 
         GameBackground background = Make<GameBackground>("Background", null, 0, 0);

@@ -42,8 +42,8 @@ public class BtnLevel : MonoBehaviour
 
     void PlayGame()
     {
-        
-
-        
+        GameManager.instance.levelNum = levelNum;
+        UIManager.instance.ShowIsHudun(true);
+        GameManager.instance.background.gameSound.ButtonSound();
     }
 }

@@ -59,7 +59,9 @@ public class EnemyRotate : EnemyBase
 
     private void OnDestroy()
     {
-        // With no children tween stays null and this call would throw.
-        tween.Kill();
+        if (tween != null)
+        {
+            tween.Kill();
+        }
     }
 }

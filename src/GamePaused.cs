@@ -346,10 +346,24 @@ public class GamePaused : MonoBehaviour
 
     private void OnDestroy()
     {
-        // The tween fields are not null-checked here, unlike in Init.
-        playTW.Kill(false);
-        imgTW.Kill(false);
-        replayTW.Kill(false);
-        menuTW.Kill(false);
+        if (playTW != null)
+        {
+            playTW.Kill(false);
+        }
+
+        if (imgTW != null)
+        {
+            imgTW.Kill(false);
+        }
+
+        if (replayTW != null)
+        {
+            replayTW.Kill(false);
+        }
+
+        if (menuTW != null)
+        {
+            menuTW.Kill(false);
+        }
     }
 }

@@ -480,8 +480,10 @@ public class LevelButton : MonoBehaviour
 
     void OnDestroy()
     {
-        // Called with no null check, unlike the tweens below.
-        starsPosTw.Kill();
+        if (starsPosTw != null)
+        {
+            starsPosTw.Kill();
+        }
 
 
         if (tween1 != null)
