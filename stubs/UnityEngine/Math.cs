@@ -9,22 +9,13 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 zero => new Vector2(0f, 0f); public static Vector2 one => new Vector2(1f, 1f);
+        public static Vector2 one => new Vector2(1f, 1f);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
-        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-        /// <summary>Approximate, like Unity: squared distance below ~1e-10.</summary>
-        public static bool operator ==(Vector2 a, Vector2 b) { float dx = a.x - b.x, dy = a.y - b.y; return dx * dx + dy * dy < 9.99999944E-11f; }
-        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-        public override bool Equals(object o) => o is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
-        public override int GetHashCode() => HashCode.Combine(x, y);
 
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
@@ -36,12 +27,11 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f); public static Vector3 one => new Vector3(1f, 1f, 1f);
-        public static Vector3 up => new Vector3(0f, 1f, 0f); public static Vector3 down => new Vector3(0f, -1f, 0f);
-        public static Vector3 right => new Vector3(1f, 0f, 0f); public static Vector3 left => new Vector3(-1f, 0f, 0f);
-        public static Vector3 forward => new Vector3(0f, 0f, 1f); public static Vector3 back => new Vector3(0f, 0f, -1f);
+        public static Vector3 up => new Vector3(0f, 1f, 0f);
+        public static Vector3 right => new Vector3(1f, 0f, 0f);
+        public static Vector3 forward => new Vector3(0f, 0f, 1f);
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
@@ -63,7 +53,6 @@ namespace UnityEngine
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
@@ -136,43 +125,6 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) => Math.Abs(Dot(a, b)) > 1f - 1e-6f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-        public override bool Equals(object o) => o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
-        /// <summary>Degrees in [0, 360) per axis; inverse of Euler (ZXY order).</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Quaternion q = Normalize(this);
-                double qx = q.x, qy = q.y, qz = q.z, qw = q.w;
-                // Rotation matrix R = Ry * Rx * Rz; m12 = -sin(x).
-                double m12 = 2 * (qy * qz - qw * qx), ax, ay, az;
-                if (Math.Abs(m12) < 0.999999)
-                {
-                    ax = Math.Asin(-m12);
-                    ay = Math.Atan2(2 * (qx * qz + qw * qy), 1 - 2 * (qx * qx + qy * qy)); // m02, m22
-                    az = Math.Atan2(2 * (qx * qy + qw * qz), 1 - 2 * (qx * qx + qz * qz)); // m10, m11
-                }
-                else
-                {
-                    // Gimbal lock: put everything into y, z = 0.
-                    ax = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
-                    ay = Math.Atan2(-2 * (qx * qz - qw * qy), 1 - 2 * (qy * qy + qz * qz)); // -m20, m00
-                    az = 0;
-                }
-                return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
-            }
-        }
-        static float Wrap(double rad)
-        {
-            float d = (float)(rad * 180.0 / Math.PI % 360.0);
-            if (d < 0f) d += 360f;
-            return d >= 360f || d == 0f ? 0f : d; // also turns -0 into +0
-        }
-
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -187,24 +139,16 @@ namespace UnityEngine
             }
             return Normalize(new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w));
         }
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
     }
 
     public struct Color
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white => new Color(1f, 1f, 1f, 1f); public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color red => new Color(1f, 0f, 0f, 1f); public static Color green => new Color(0f, 1f, 0f, 1f);
-        public static Color blue => new Color(0f, 0f, 1f, 1f);
-        public static Color yellow => new Color(1f, 0.92f, 0.016f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
-        public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-        public static bool operator !=(Color x, Color y) => !(x == y);
         public override bool Equals(object o) => o is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
@@ -253,39 +197,6 @@ namespace UnityEngine
             m00 * p.x + m01 * p.y + m02 * p.z + m03,
             m10 * p.x + m11 * p.y + m12 * p.z + m13,
             m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        public Vector3 MultiplyVector(Vector3 v) => new Vector3(
-            m00 * v.x + m01 * v.y + m02 * v.z,
-            m10 * v.x + m11 * v.y + m12 * v.z,
-            m20 * v.x + m21 * v.y + m22 * v.z);
-
-        /// <summary>General inverse (Gauss-Jordan, partial pivoting); all zeros if singular.</summary>
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                float[] src = ToArray();
-                double[,] a = new double[4, 8];
-                for (int i = 0; i < 4; i++) { for (int j = 0; j < 4; j++) a[i, j] = src[i * 4 + j]; a[i, 4 + i] = 1; }
-                for (int c = 0; c < 4; c++)
-                {
-                    int p = c;
-                    for (int i = c + 1; i < 4; i++) if (Math.Abs(a[i, c]) > Math.Abs(a[p, c])) p = i;
-                    if (Math.Abs(a[p, c]) < 1e-12) return new Matrix4x4();
-                    if (p != c) for (int j = 0; j < 8; j++) (a[c, j], a[p, j]) = (a[p, j], a[c, j]);
-                    double inv = 1.0 / a[c, c];
-                    for (int j = 0; j < 8; j++) a[c, j] *= inv;
-                    for (int i = 0; i < 4; i++)
-                    {
-                        if (i == c || a[i, c] == 0) continue;
-                        double f = a[i, c];
-                        for (int j = 0; j < 8; j++) a[i, j] -= f * a[c, j];
-                    }
-                }
-                float[] r = new float[16];
-                for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) r[i * 4 + j] = (float)a[i, 4 + j];
-                return FromArray(r);
-            }
-        }
     }
 
     public struct Rect
@@ -293,7 +204,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public Vector2 size => new Vector2(width, height);
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
     }
 
     public struct Bounds
@@ -314,27 +224,12 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-        public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
         public static float Sin(float f) => (float)Math.Sin(f); public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Floor(float f) => (float)Math.Floor(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        /// <summary>Halves round to even, as in Unity (2.5 -> 2).</summary>
-        public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Min(float a, float b) => a < b ? a : b; public static float Max(float a, float b) => a > b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b; public static int Max(int a, int b) => a > b ? a : b;
-        public static bool Approximately(float a, float b) =>
-            Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
     }
 
     /// <summary>Seeded with 12345 so runs repeat; InitState re-seeds.</summary>
@@ -344,6 +239,5 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-        public static float value => (float)rng.NextDouble();
     }
 }
