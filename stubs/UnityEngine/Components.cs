@@ -88,11 +88,10 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public float mass = 1;
         public Vector2 velocity { get; set; }
 
         /// <summary>A force over one fixed step; the body then moves at its velocity each step.</summary>
-        public void AddForce(Vector2 force) => velocity += force * (Time.fixedDeltaTime / mass);
+        public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
     }
 
     /// <summary>A state of an animator controller: the host sets its length, the bool that enters
@@ -196,7 +195,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { this.system = system; }
             public bool loop { get { return system.loop; } set { system.loop = value; } }
             public ParticleSystemStopAction stopAction { get { return system.stopAction; } set { system.stopAction = value; } }
-            public float duration => system.duration;
         }
 
         public MainModule main => new MainModule(this);

@@ -429,11 +429,13 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+#pragma warning disable SYSLIB0050
                     if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)
                         || (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))
                     {
                         continue;
                     }
+#pragma warning restore SYSLIB0050
                     f.SetValue(copy, CopyValue(f.GetValue(source), map));
                 }
             }
@@ -507,7 +509,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 0.02f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)Host.now;
         public static int frameCount { get; internal set; }
     }
 
@@ -525,7 +526,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine(message);
 
         /// <summary>As Unity's console shows it: the exception and the frame it came from.</summary>
         public static void LogException(Exception e)

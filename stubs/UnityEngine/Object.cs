@@ -298,10 +298,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }

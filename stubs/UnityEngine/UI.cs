@@ -12,7 +12,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
 
         public void Invoke()
         {
@@ -49,10 +48,7 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite { get; set; }
-    }
+    public class Image : Graphic { }
 
     public class Text : Graphic
     {
