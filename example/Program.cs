@@ -14,6 +14,7 @@ public static class Program
         Directory.CreateDirectory(Application.persistentDataPath);
         Scenes.Register();
         Host.LoadScene(0);
+        Host.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -16,6 +16,7 @@ public class JobTests
         Open(toMap: false);
         Wait(0.3f);
         float y = Pos("UIPlayerAni").y;
+        Assert.InRange(y, Pos("UIPlayer").y - 5, Pos("UIPlayer").y + 5);
         Wait(1);
         Assert.Equal(DateTime.Now.Month.ToString(), Get<Text>("MonthText").text);
         Assert.Equal(DateTime.Now.Day.ToString(), Get<Text>("DayText").text);

@@ -17,16 +17,27 @@ namespace DG.Tweening
         internal readonly float duration;
         internal float elapsed;
         internal bool done;
-        readonly Action<float> apply;
+        readonly Func<Action<float>> begin;
+        Action<float> apply;
         TweenCallback onComplete;
 
-        // apply(e) sets the target to the eased progress e; apply(1) must set the exact end value.
-        internal Tween(UnityEngine.Object target, float duration, Action<float> apply)
+        // begin() reads the start value, as DOTween does on the tween's first update, and returns
+        // apply: apply(e) sets the target to the eased progress e; apply(1) must set the exact end value.
+        internal Tween(UnityEngine.Object target, float duration, Func<Action<float>> begin)
         {
             this.target = target;
             this.duration = duration;
-            this.apply = apply;
+            this.begin = begin;
             TweenManager.Add(this);
+        }
+
+        void Apply(float eased)
+        {
+            if (apply == null)
+            {
+                apply = begin();
+            }
+            apply(eased);
         }
 
         public Tween OnComplete(TweenCallback action)
@@ -52,7 +63,7 @@ namespace DG.Tweening
 
         internal void Step(float eased)
         {
-            apply(eased);
+            Apply(eased);
         }
 
         // Sets the end value, removes the tween, then calls OnComplete once.
@@ -60,7 +71,7 @@ namespace DG.Tweening
         {
             done = true;
             TweenManager.Remove(this);
-            apply(1f);
+            Apply(1f);
             if (onComplete == null)
             {
                 return;
@@ -103,29 +114,38 @@ namespace DG.Tweening
 
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            Vector3 start = target.position;
-            return new Tween(target, duration, e =>
+            return new Tween(target, duration, () =>
             {
-                Vector3 p = Lerp(start, endValue, e);
-                target.position = new Vector3(Snap(p.x, snapping), Snap(p.y, snapping), Snap(p.z, snapping));
+                Vector3 start = target.position;
+                return e =>
+                {
+                    Vector3 p = Lerp(start, endValue, e);
+                    target.position = new Vector3(Snap(p.x, snapping), Snap(p.y, snapping), Snap(p.z, snapping));
+                };
             });
         }
 
         public static Tween DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = target.position.y;
-            return new Tween(target, duration, e =>
+            return new Tween(target, duration, () =>
             {
-                Vector3 p = target.position;
-                p.y = Snap(Lerp(start, endValue, e), snapping);
-                target.position = p;
+                float start = target.position.y;
+                return e =>
+                {
+                    Vector3 p = target.position;
+                    p.y = Snap(Lerp(start, endValue, e), snapping);
+                    target.position = p;
+                };
             });
         }
 
         public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 start = target.localScale;
-            return new Tween(target, duration, e => target.localScale = Lerp(start, endValue, e));
+            return new Tween(target, duration, () =>
+            {
+                Vector3 start = target.localScale;
+                return e => target.localScale = Lerp(start, endValue, e);
+            });
         }
 
         public static Tween DOScale(this Transform target, float endValue, float duration)
@@ -135,9 +155,12 @@ namespace DG.Tweening
 
         public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            Quaternion start = target.rotation;
             Quaternion end = Quaternion.Euler(endValue);
-            return new Tween(target, duration, e => target.rotation = e >= 1f ? end : Quaternion.Slerp(start, end, e));
+            return new Tween(target, duration, () =>
+            {
+                Quaternion start = target.rotation;
+                return e => target.rotation = e >= 1f ? end : Quaternion.Slerp(start, end, e);
+            });
         }
 
         public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
@@ -157,12 +180,15 @@ namespace DG.Tweening
 
         static Tween Fade(UnityEngine.Object target, Func<Color> get, Action<Color> set, float endValue, float duration)
         {
-            float start = get().a;
-            return new Tween(target, duration, e =>
+            return new Tween(target, duration, () =>
             {
-                Color c = get();
-                c.a = Lerp(start, endValue, e);
-                set(c);
+                float start = get().a;
+                return e =>
+                {
+                    Color c = get();
+                    c.a = Lerp(start, endValue, e);
+                    set(c);
+                };
             });
         }
     }
