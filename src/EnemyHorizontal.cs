@@ -62,9 +62,9 @@ public class EnemyHorizontal : EnemyBase
             Vector3 v32 = transform.position;
             v32.x = x2 + width / 2;
             enemyList[count - 1].transform.position = v32;
-            // Spacing between items; a single child divides by zero. Example: x1 -3, x2 3, width
-            // 1, count 4 gives (3.5 - -3.5) / 3 = 2.33.
-            average = (v32.x - v3.x) / (count - 1);
+            // Spacing between items; a single child has none and wraps straight back to its entry
+            // edge. Example: x1 -3, x2 3, width 1, count 4 gives (3.5 - -3.5) / 3 = 2.33.
+            average = count > 1 ? (v32.x - v3.x) / (count - 1) : 0;
             endPos = v32;
             // endPos sits one spacing beyond the last item, so a wrapped item rejoins the back of
             // the line at the same gap.
@@ -86,7 +86,7 @@ public class EnemyHorizontal : EnemyBase
             Vector3 v32 = transform.position;
             v32.x = x1 - width / 2;
             enemyList[count - 1].transform.position = v32;
-            average = (v3.x - v32.x) / (count - 1);
+            average = count > 1 ? (v3.x - v32.x) / (count - 1) : 0;
             endPos = v32;
             endPos.x -= average;
             for (int i = 1; i < count - 1; i++)

@@ -29,6 +29,10 @@ public class GameOver : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        // The bob tweens move around these y values, so they are read once here while the buttons
+        // still sit at their scene positions.
+        fuhuo_y = fuhuoBtn.transform.position.y;
+        replay_y = replayBtn.transform.position.y;
         Init();
     }
 
@@ -61,10 +65,6 @@ public class GameOver : MonoBehaviour
         c.a = 0;
         bg.color = c;
 
-        // The bob tweens move around these y values, so they must be read here while the buttons
-        // still sit at their scene positions.
-        fuhuo_y = fuhuoBtn.transform.position.y;
-        replay_y = replayBtn.transform.position.y;
         // One transparent colour, taken from the replay button, is written to all three button
         // images, so they share its RGB.
         c = replayBtn.GetComponent<Image>().color;
@@ -133,6 +133,16 @@ public class GameOver : MonoBehaviour
         {
             overTW.Kill(false);
         }
+
+        if (fuhuoTw != null)
+        {
+            fuhuoTw.Kill(false);
+        }
+
+        if (replayTw != null)
+        {
+            replayTw.Kill(false);
+        }
     }
 
     public void OnFuhuoBtn()
@@ -154,8 +164,8 @@ public class GameOver : MonoBehaviour
     }
 
     /// <summary>
-    /// Endless bob 3 units above and below the y stored in Init, one second each way; it is stopped
-    /// only when Init kills fuhuoTw.
+    /// Endless bob 3 units above and below the y stored in Start, one second each way; it is stopped
+    /// only when Init or OnDestroy kills fuhuoTw.
     /// </summary>
     public void FuhuoBtnTween()
     {

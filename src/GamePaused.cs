@@ -31,6 +31,8 @@ public class GamePaused : MonoBehaviour
     Tween imgTW;
     Tween menuTW;
     Tween replayTW;
+    Tween playRotTW;
+    Tween playScaleTW;
 
     // Use this for initialization
     void Start()
@@ -64,6 +66,16 @@ public class GamePaused : MonoBehaviour
         if (menuTW != null)
         {
             menuTW.Kill(false);
+        }
+
+        if (playRotTW != null)
+        {
+            playRotTW.Kill(false);
+        }
+
+        if (playScaleTW != null)
+        {
+            playScaleTW.Kill(false);
         }
         gameObject.SetActive(false);
         Color c = bg.color;
@@ -167,8 +179,8 @@ public class GamePaused : MonoBehaviour
     }
 
     /// <summary>
-    /// The play button's rotation and scale loops keep no tween handle, so Init and PlayBtnMoveOut
-    /// cannot kill them.
+    /// The play button's rotation and scale loops keep their live tween in playRotTW and
+    /// playScaleTW, so Init and PlayBtnMoveOut can kill them.
     /// </summary>
     void PlayBtnDOTw()
     {
@@ -178,9 +190,9 @@ public class GamePaused : MonoBehaviour
 
     void PlayBtnRotateDOTw()
     {
-        playButton.transform.DORotate(new Vector3(0f, 0f, 4f), 0.5f).OnComplete(() =>
+        playRotTW = playButton.transform.DORotate(new Vector3(0f, 0f, 4f), 0.5f).OnComplete(() =>
         {
-            playButton.transform.DORotate(new Vector3(0, 0, -4), 0.5f).OnComplete(() =>
+            playRotTW = playButton.transform.DORotate(new Vector3(0, 0, -4), 0.5f).OnComplete(() =>
             {
                 PlayBtnRotateDOTw();
             });
@@ -189,9 +201,9 @@ public class GamePaused : MonoBehaviour
 
     void PlayBtnScaleDOTw()
     {
-        playButton.transform.DOScale(1.01f, 0.25f).OnComplete(() =>
+        playScaleTW = playButton.transform.DOScale(1.01f, 0.25f).OnComplete(() =>
         {
-            playButton.transform.DOScale(0.99f, 0.25f).OnComplete(() =>
+            playScaleTW = playButton.transform.DOScale(0.99f, 0.25f).OnComplete(() =>
             {
                 PlayBtnScaleDOTw();
             });
@@ -282,6 +294,16 @@ public class GamePaused : MonoBehaviour
             playTW.Kill(false);
         }
 
+        if (playRotTW != null)
+        {
+            playRotTW.Kill(false);
+        }
+
+        if (playScaleTW != null)
+        {
+            playScaleTW.Kill(false);
+        }
+
         playButton.transform.DOMoveY(playButton.transform.position.y + 120, 0.3f).OnComplete(() =>
         {
             playButton.transform.DOMoveY(playStartPos.y, 0.8f).OnComplete(() =>
@@ -364,6 +386,16 @@ public class GamePaused : MonoBehaviour
         if (menuTW != null)
         {
             menuTW.Kill(false);
+        }
+
+        if (playRotTW != null)
+        {
+            playRotTW.Kill(false);
+        }
+
+        if (playScaleTW != null)
+        {
+            playScaleTW.Kill(false);
         }
     }
 }

@@ -79,7 +79,7 @@ public class Rombo : MonoBehaviour {
             twRot.Kill();
         }
         
-        rombo.transform.Rotate(new Vector3(0, 0, 0));
+        rombo.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
     }
 
     public void DoEnlarge()
@@ -152,8 +152,9 @@ public class Rombo : MonoBehaviour {
     void Update()
     {
         AnimatorStateInfo info= rombo.GetCurrentAnimatorStateInfo(0);
-        // normalizedTime above 1 means the "rombo" state has played past its full length.
-        if (info.IsName("rombo")&&info.normalizedTime>1)
+        // normalizedTime above 1 means the "rombo" state has played past its full length; isBoom,
+        // cleared by StopEnlarge, keeps it to one call while the animator is still leaving the state.
+        if (info.IsName("rombo")&&info.normalizedTime>1&&rombo.GetBool("isBoom"))
         {
             StopEnlarge();
         }    

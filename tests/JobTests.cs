@@ -191,9 +191,13 @@ public class JobTests
         Click("PauseButton");
         Wait(2);
         Assert.InRange(Pos("PausedTitle").y, 1290, 1310);
+        Transform play = Find("ContinueButton").transform;
         Click("ContinueButton");
         Wait(2);
         Assert.False(Active("GamePaused"));
+        Quaternion hidden = play.rotation;
+        Wait(0.3f);
+        Assert.Equal(hidden, play.rotation);
         Tap();
         Click("PauseButton");
         Wait(2);
